@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PopupNoNetGeneral : MonoBehaviour
+{
+    public void Close()
+    {
+        gameObject.SetActive (false);
+    }
+}

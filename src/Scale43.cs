@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class Scale43 : MonoBehaviour
+{
+	public float scale;
+
+	/// <summary>
+	/// Uniform scale applies only on 4:3 screens, checked once at Awake.
+	/// </summary>
+	void Awake()
+	{
+		if(Device.ScreenAspect == Device.Aspect._4_3)
+		{
+			transform.localScale = new Vector3(scale, scale, scale);
+		}
+	}
+}
