@@ -9,7 +9,7 @@ public class Scale43 : MonoBehaviour
 	/// </summary>
 	void Awake()
 	{
-		if(Device.ScreenAspect == Device.Aspect._4_3)
+		if(Device.ScreenAspect == ScreenRatio.Ratio43)
 		{
 			transform.localScale = new Vector3(scale, scale, scale);
 		}

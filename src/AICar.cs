@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Drives an opponent car.
+/// </summary>
+public class AICar : MonoBehaviour
+{
+}

@@ -1,0 +1,44 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Blank overlay that fades in before a level load and stays over it until it is destroyed.
+/// </summary>
+public class LoadingOverlay : MonoBehaviour
+{
+	public static LoadingOverlay instance;
+
+	public bool isLoading;
+
+	/// <summary>
+	/// Creates the overlay if needed and runs onFaded once it has faded in (0.3 s).
+	/// </summary>
+	public static void FadeIn(Action onFaded)
+	{
+		if (instance == null)
+		{
+			GameObject go = new GameObject("LoadingOverlay");
+			DontDestroyOnLoad(go);
+			instance = go.AddComponent<LoadingOverlay>();
+		}
+		instance.isLoading = true;
+		instance.StartCoroutine(instance.Fade(onFaded));
+	}
+
+	IEnumerator Fade(Action onFaded)
+	{
+		for (float time = 0f; time < 0.3f; time += Time.deltaTime)
+		{
+			yield return null;
+		}
+		onFaded();
+	}
+
+	public void DestroyOverlay()
+	{
+		isLoading = false;
+		Destroy(gameObject);
+		instance = null;
+	}
+}

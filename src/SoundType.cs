@@ -1,0 +1,8 @@
+/// <summary>
+/// Sounds AudioControl plays.
+/// </summary>
+public enum SoundType
+{
+	Button,
+	CarSwap
+}
