@@ -19,10 +19,6 @@ public static class Global
 			return;
 		}
 		initialized = true;
-		if (!PlayerData.loaded)
-		{
-			PlayerData.Load();
-		}
 		EscapeButtonHandler.Init();
 		StoreManager.Create();
 		RecordingManager.Init();

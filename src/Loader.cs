@@ -43,7 +43,8 @@ public class Loader : MonoBehaviour
 		}
 		done = true;
 		loaderDone = true;
-		EscapeButtonHandler.Register(MenuController.instance);
+		// The menu sits under whatever popup opened meanwhile, as when it registers in its own Awake.
+		EscapeButtonHandler.backStack.Insert(0, MenuController.instance);
 		AdManager.ShowBanner();
 		if (AdColonyInstantVideo.instance != null)
 		{

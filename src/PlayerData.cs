@@ -8,14 +8,12 @@ public static class PlayerData
 	public static bool premiumVersion;
 	public static int trainingRaces = 1;
 	public static string name = "Player";
-	public static bool loaded;
 
 	public static void Load()
 	{
 		premiumVersion = SecurePrefs.GetString("Premium", "0") == "1";
 		trainingRaces = int.Parse(SecurePrefs.GetString("TrainingRaces", "1"));
 		name = SecurePrefs.GetString("PlayerName", "Player");
-		loaded = true;
 	}
 
 	static void Save()
