@@ -1,0 +1,18 @@
+using Xunit;
+
+public class StartTests
+{
+	[Fact]
+	public void MenuComesUpAfterTheEntryInterstitial() => Fresh.Run(typeof(StartTests), nameof(MenuComesUp));
+
+	static void MenuComesUp()
+	{
+		Fresh.Start();
+		string log = Fresh.log.ToString();
+		Assert.True(log.IndexOf("interstitial YOUR_ENTRY_INTERSTITIAL_AD_UNIT_ID closed") < log.IndexOf("banner YOUR_PHONE_BANNER_AD_UNIT_ID at Center, Bottom requested"));
+		Assert.True(Loader.loaderDone);
+		Assert.Null(Loader.instance);
+		Assert.Equal("Main", UnityEngine.Application.loadedLevelName);
+		Assert.Contains("Play [tap]", Fresh.Do("look"));
+	}
+}
