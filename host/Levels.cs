@@ -126,6 +126,8 @@ public static class Levels
 		pp.stoppableScroll = Go("PrivacyScroll", t).AddComponent<StoppableScroll>();
 		pp.contentRect = Go("PrivacyContent", pp.stoppableScroll.transform, 0, 0, 0, false).AddComponent<RectTransform>();
 		pp.paragraphPrefab = paragraph;
+		// The window of shown paragraphs starts as the four that ParseData leaves active.
+		pp.currentMax = 3;
 	}
 
 	static void BuildMain()
