@@ -127,6 +127,14 @@ public class InputTests
 		Put(Ended, 6, 3);
 		Assert.False(off.isPressed);
 		Assert.True(keep.isPressed);
+		// ButtonNew answers the camera's OnMouseDown, until EventMaskDisabler clears the mask.
+		ButtonNew n = Thing<ButtonNew>(-2);
+		n.control = t;
+		n.methodToCall = "OnTouchUp";
+		Put(Began, -2);
+		Camera.main.gameObject.AddComponent<EventMaskDisabler>();
+		Put(Began, -2);
+		Assert.Equal("dmu", log);
 	}
 
 	static void Rolling()
