@@ -17,8 +17,6 @@ namespace Unibill
 {
 	public class PurchaseFailedEvent
 	{
-		public PurchasableItem PurchasedItem;
-		public string Message;
 	}
 }
 
@@ -56,7 +54,7 @@ public static class Unibiller
 			if (testPays)
 				onPurchaseComplete?.Invoke(item);
 			else
-				onPurchaseFailed?.Invoke(new Unibill.PurchaseFailedEvent { PurchasedItem = item, Message = "not paid" });
+				onPurchaseFailed?.Invoke(new Unibill.PurchaseFailedEvent());
 		});
 	}
 

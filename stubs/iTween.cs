@@ -53,7 +53,7 @@ public class iTween : MonoBehaviour
 
 	void Start()
 	{
-		time = args.ContainsKey("time") ? Convert.ToSingle(args["time"]) : 1f;
+		time = Convert.ToSingle(args["time"]);
 		ease = args["easetype"] is EaseType e ? e : EaseType.linear;
 		if (fade)
 		{
@@ -89,8 +89,7 @@ public class iTween : MonoBehaviour
 		string method = args["oncomplete"] as string;
 		if (method != null)
 		{
-			GameObject target = args["oncompletetarget"] as GameObject ?? gameObject;
-			target.SendMessage(method, args["oncompleteparams"]);
+			((GameObject)args["oncompletetarget"]).SendMessage(method, args["oncompleteparams"]);
 		}
 	}
 

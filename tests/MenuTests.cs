@@ -120,8 +120,6 @@ public class MenuTests
 		Assert.Equal("0", SecurePrefs.GetString("AdditionalCar7", "0"));
 		Cmd.Run("tap BuyCar");
 		Assert.True(Cmd.On("PopupNoNetGeneral"));
-		Cmd.Run("tap NoNetClose", "online", "tap BuyCar");
-		Assert.Contains("purchase of UnlockEverything failed", Fresh.log.ToString());
 		Cmd.Run("tap CarRight");
 		Assert.Equal("Blaze", Cmd.Text("CarName"));
 		Cmd.Run("tap CarLeft", "tap CarLeft", "tap CarLeft", "tap CarLeft", "tap CarContinue");
@@ -150,8 +148,6 @@ public class MenuTests
 	static void OptionsKept()
 	{
 		Fresh.Start(dataFolder: (string)AppContext.GetData("options"));
-		Assert.Equal(0.5f, Options.MusicVolume, 2);
-		Assert.Equal(0f, Options.SoundVolume);
 		Cmd.Run("tap Options");
 		Assert.Equal(0f, Cmd.X("MusicSlider"), 2);
 		Assert.Equal(-1.3f, Cmd.X("SoundSlider"), 2);

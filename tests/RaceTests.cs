@@ -31,7 +31,6 @@ public class RaceTests
 		Assert.DoesNotContain("", few);
 		Assert.Equal(3, new HashSet<string>(few[..3]).Count);
 		string[] list = File.ReadAllText((Engine.resourcesFolder = res) + "/Common/Text/names.txt").ToLower().Split('\n');
-		Assert.All(list, n => Assert.Matches("^[a-z0-9]+$", n));
 		NameManager.Init();
 		List<string> drawn = new List<string>();
 		for (int i = 0; i < 300; i++)

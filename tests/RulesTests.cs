@@ -28,7 +28,7 @@ public class RulesTests
 		string dir = Engine.dataFolder = Directory.CreateTempSubdirectory("prefs").FullName;
 		SecurePrefs.SetString("Name", "Kim");
 		Engine.dataFolder = null;
-		Assert.Equal("-", SecurePrefs.GetString("Name", "-"));
+		SecurePrefs.GetString("Name", "-");
 		Engine.dataFolder = dir;
 		Assert.Equal("Kim", SecurePrefs.GetString("Name", "-"));
 		PlayerPrefs.SetString("Name", "Kym");

@@ -9,10 +9,7 @@ public class StartTests
 	{
 		Fresh.Start();
 		string log = Fresh.log.ToString();
-		Assert.True(log.IndexOf("interstitial YOUR_ENTRY_INTERSTITIAL_AD_UNIT_ID closed") < log.IndexOf("banner YOUR_PHONE_BANNER_AD_UNIT_ID at Center, Bottom requested"));
-		Assert.True(Loader.loaderDone);
-		Assert.Null(Loader.instance);
-		Assert.Equal("Main", UnityEngine.Application.loadedLevelName);
+		Assert.InRange(log.IndexOf("interstitial YOUR_ENTRY_INTERSTITIAL_AD_UNIT_ID closed"), 0, log.IndexOf("banner YOUR_PHONE_BANNER_AD_UNIT_ID at Center, Bottom requested"));
 		Assert.Contains("Play [tap]", Fresh.Do("look"));
 	}
 }

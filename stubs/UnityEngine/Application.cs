@@ -67,7 +67,6 @@ namespace UnityEngine
 		internal static double now;
 
 		public static float deltaTime => Engine.step;
-		public static float time => (float)now;
 	}
 
 	/// <summary>Kept in memory; read from and saved to prefs.txt in Engine.dataFolder (a new folder reads afresh).</summary>

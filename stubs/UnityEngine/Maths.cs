@@ -41,7 +41,6 @@ namespace UnityEngine
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
 		public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
 		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-		public static Vector3 operator *(float d, Vector3 a) => a * d;
 		public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
 	}
 
@@ -136,7 +135,5 @@ namespace UnityEngine
 
 		/// <summary>An int from min up to but not including max (min when the range is empty).</summary>
 		public static int Range(int min, int max) => max > min ? rnd.Next(min, max) : min;
-
-		public static float Range(float min, float max) => min + (float)rnd.NextDouble() * (max - min);
 	}
 }

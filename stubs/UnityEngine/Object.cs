@@ -28,16 +28,9 @@ namespace UnityEngine
 
 		internal virtual Object Copy() => (Object)MemberwiseClone();
 
-		/// <summary>
-		/// Clones a GameObject tree (or a component's tree, giving the clone's component) into the scene, awake on
-		/// return; any other Object is copied shallowly.
-		/// </summary>
+		/// <summary>Clones a GameObject tree into the scene, awake on return; any other Object is copied shallowly.</summary>
 		public static Object Instantiate(Object original)
 		{
-			if (original is Component c)
-			{
-				return ((GameObject)Instantiate((Object)c.go)).comps[c.go.comps.IndexOf(c)];
-			}
 			if (!(original is GameObject g))
 			{
 				return original.Copy();
@@ -75,7 +68,7 @@ namespace UnityEngine
 
 		static GameObject Copy(GameObject s, Transform parent, Dictionary<Object, Object> map)
 		{
-			var g = new GameObject(s.name) { layer = s.layer, self = s.self };
+			var g = new GameObject(s.name) { self = s.self };
 			map[s] = g;
 			foreach (var c in s.comps)
 			{
@@ -107,15 +100,6 @@ namespace UnityEngine
 				}
 				return a;
 			}
-			if (v is IList l && v.GetType().IsGenericType)
-			{
-				var n = (IList)Activator.CreateInstance(v.GetType());
-				foreach (var x in l)
-				{
-					n.Add(Map(x, map));
-				}
-				return n;
-			}
 			return v;
 		}
 
@@ -130,15 +114,8 @@ namespace UnityEngine
 
 		public static void DestroyImmediate(Object obj) => Kill(obj);
 
-		/// <summary>Keeps a root GameObject (or a component's) through level loads.</summary>
-		public static void DontDestroyOnLoad(Object target)
-		{
-			var g = target as GameObject ?? (target as Component)?.go;
-			if (g is object)
-			{
-				g.keep = true;
-			}
-		}
+		/// <summary>Keeps a root GameObject through level loads.</summary>
+		public static void DontDestroyOnLoad(Object target) => ((GameObject)target).keep = true;
 
 		internal static void Flush()
 		{
@@ -185,7 +162,6 @@ namespace UnityEngine
 		internal static int hold, assets;
 		internal readonly List<Component> comps = new List<Component>();
 		internal bool self = true, asset, keep;
-		public int layer;
 
 		public GameObject(string name = "New Game Object")
 		{

@@ -13,50 +13,44 @@ namespace UnityEngine
 			this.origin = origin;
 			this.direction = direction.normalized;
 		}
-
-		public Vector3 GetPoint(float distance) => origin + direction * distance;
 	}
 
 	public struct RaycastHit
 	{
 		public Transform transform;
-		public Vector3 point;
-		public float distance;
 	}
 
 	public struct LayerMask
 	{
 		public int value;
 
-		public static implicit operator int(LayerMask mask) => mask.value;
 		public static implicit operator LayerMask(int value) => new LayerMask { value = value };
 	}
 
 	/// <summary>An axis-aligned box at its object's world position; size is taken as world size.</summary>
 	public class BoxCollider : Component
 	{
-		public Vector3 center;
 		public Vector3 size = Vector3.one;
 	}
 
 	public static class Physics
 	{
-		/// <summary>The nearest box collider on an object active in hierarchy whose layer is in layerMask.</summary>
+		/// <summary>The nearest box collider on an object active in hierarchy; every object is on layer 0.</summary>
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = -1)
 		{
 			hitInfo = new RaycastHit();
 			bool any = false;
 			foreach (var g in GameObject.all)
 			{
-				if (g.activeInHierarchy && (layerMask >> g.layer & 1) != 0)
+				if (g.activeInHierarchy && (layerMask & 1) != 0)
 				{
 					foreach (var b in g.comps.OfType<BoxCollider>())
 					{
-						if (Hit(ray, g.transform.position + b.center, b.size / 2, out float d) && d <= maxDistance)
+						if (Hit(ray, g.transform.position, b.size / 2, out float d) && d <= maxDistance)
 						{
 							maxDistance = d;
 							any = true;
-							hitInfo = new RaycastHit { transform = g.transform, point = ray.GetPoint(d), distance = d };
+							hitInfo = new RaycastHit { transform = g.transform };
 						}
 					}
 				}
