@@ -168,8 +168,8 @@ public static class Levels
 		mc.carSelectPane = cs;
 		t = cs.transform;
 		cs.carNameDisplay = Label(t, "CarName", "");
-		Btn(t, "CarLeft", cs, "CarLeftAction", 8);
-		Btn(t, "CarRight", cs, "CarRightAction", 9);
+		Btn(t, "CarLeft", cs, "CarLeftAction", 8).GetComponent<ButtonWithSound>().type = SoundType.CarSwap;
+		Btn(t, "CarRight", cs, "CarRightAction", 9).GetComponent<ButtonWithSound>().type = SoundType.CarSwap;
 		Btn(t, "CarContinue", cs, "ContinueAction", 10);
 		Btn(t, "CarBack", cs, "BackAction", 11);
 		AdditionalCars ac = Go("AdditionalCarLocks", t, 0, 0, 0, false).AddComponent<AdditionalCars>();

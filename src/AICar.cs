@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Drives an opponent car.
-/// </summary>
 public class AICar : MonoBehaviour
 {
 }

@@ -139,6 +139,7 @@ public class AdColonyInstantVideo : MonoBehaviour
 	{
 		shown = state;
 		isMoving = false;
+		if (AdditionalCars.instance != null) AdditionalCars.instance.RefreshState();
 		if (shown)
 		{
 			ShineAdColony[] shines = GetComponentsInChildren<ShineAdColony>();

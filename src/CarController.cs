@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Steers a car from the player's input, or from aiCarScr when aiCar is set.
+/// Marks a car as an opponent (aiCar) and holds its AICar, as CarResourceManager sets them.
 /// </summary>
 public class CarController : MonoBehaviour
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A car's physics; leaves its skid marks through skidmarks.
+/// Holds the skid marks CarResourceManager gives a car.
 /// </summary>
 public class CarDynamics : MonoBehaviour
 {

@@ -42,6 +42,7 @@ public class CarSelectPane : Pane, IEscapeBackable
 	public void RefreshLocks()
 	{
 		additionalCarLocks.SetActive(IsLocked());
+		additionalCarLocks.GetComponent<AdditionalCars>().RefreshState();
 	}
 
 	/// <summary>
@@ -58,7 +59,6 @@ public class CarSelectPane : Pane, IEscapeBackable
 	void Step(int by)
 	{
 		selected = (CarModel)(((int)selected + by + 10) % 10);
-		AudioControl.instance.Play(SoundType.CarSwap);
 		ShowCar();
 	}
 

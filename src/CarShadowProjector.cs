@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// A car's blob shadow.
-/// </summary>
 public class CarShadowProjector : MonoBehaviour
 {
 	/// <summary>

@@ -21,11 +21,11 @@ public static class Extensions
 	}
 
 	/// <summary>
-	/// Removes and returns a random item; default when the list is empty.
+	/// Removes and returns a random item.
 	/// </summary>
 	public static T PopRandom<T>(this List<T> list)
 	{
-		return list.Count == 0 ? default(T) : list.Pop(UnityEngine.Random.Range(0, list.Count));
+		return list.Pop(UnityEngine.Random.Range(0, list.Count));
 	}
 
 	/// <summary>

@@ -52,9 +52,4 @@ public class Loader : MonoBehaviour
 		}
 		Destroy(gameObject);
 	}
-
-	void OnDestroy()
-	{
-		instance = null;
-	}
 }

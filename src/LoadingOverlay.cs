@@ -3,7 +3,7 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Blank overlay that fades in before a level load and stays over it until it is destroyed.
+/// Blank overlay kept 0.3 s before a level load and over it until it is destroyed.
 /// </summary>
 public class LoadingOverlay : MonoBehaviour
 {
@@ -12,7 +12,7 @@ public class LoadingOverlay : MonoBehaviour
 	public bool isLoading;
 
 	/// <summary>
-	/// Creates the overlay if needed and runs onFaded once it has faded in (0.3 s).
+	/// Creates the overlay if needed and runs onFaded after 0.3 s.
 	/// </summary>
 	public static void FadeIn(Action onFaded)
 	{

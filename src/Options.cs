@@ -26,7 +26,7 @@ public static class Options
 		set
 		{
 			Load();
-			music = Mathf.Clamp01(value);
+			music = value;
 			PlayerPrefs.SetInt("MusicVolume", (int)(music * 1000f + 0.5f));
 			EventExtensions.EventExtensions.Fire(MusicVolumeChanged);
 		}
@@ -38,7 +38,7 @@ public static class Options
 		set
 		{
 			Load();
-			sound = Mathf.Clamp01(value);
+			sound = value;
 			PlayerPrefs.SetInt("SoundVolume", (int)(sound * 1000f + 0.5f));
 			EventExtensions.EventExtensions.Fire(SoundVolumeChanged);
 		}

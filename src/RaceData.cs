@@ -17,10 +17,11 @@ public class RaceData
 		player.name = PlayerData.name;
 		carInfos = new CarInfo[opponentCount + 1];
 		carInfos[0] = player;
+		string[] names = NameManager.GetRandomNames(opponentCount);
 		for (int i = 1; i < carInfos.Length; i++)
 		{
 			carInfos[i] = new CarInfo((CarModel)Random.Range(0, 6), 0);
-			carInfos[i].name = NameManager.GetRandomName();
+			carInfos[i].name = names[i - 1];
 		}
 	}
 

@@ -109,8 +109,15 @@ public class MenuTests
 	static void Cars()
 	{
 		Fresh.Start();
-		Cmd.Run("tap SignInCancel", "wait 60", "tap Play", "tap CarLeft");
+		Cmd.Run("tap Play");
+		AudioControl a = AudioControl.instance;
+		a.buttonSound.Stop();
+		Cmd.Run("tap CarLeft");
+		// One sound a tap: the arrow's own, CarSwap.
+		Assert.True(a.magicSound.isPlaying && !a.buttonSound.isPlaying);
 		Assert.Equal("Dragonfly", Cmd.Text("CarName"));
+		// The lock panel follows the video badge as it slides in.
+		Cmd.Run("wait 120");
 		Assert.True(Cmd.On("WatchVideo") && !Cmd.On("BuyCar"));
 		Cmd.Run("tap CarContinue", "offline", "tap WatchVideo");
 		Assert.True(Cmd.On("CarSelectPane"));
