@@ -125,6 +125,9 @@ public static class Levels
 		pp.scroll = Go("PrivacyScrollbar", t, 0, 0, 0, false).AddComponent<Scrollbar>();
 		pp.stoppableScroll = Go("PrivacyScroll", t).AddComponent<StoppableScroll>();
 		pp.contentRect = Go("PrivacyContent", pp.stoppableScroll.transform, 0, 0, 0, false).AddComponent<RectTransform>();
+		pp.stoppableScroll.content = pp.contentRect;
+		// As its layout sizes it: four paragraphs of 100 and the three gaps of 20 that PrivacyPolicy.Update assumes.
+		pp.contentRect.sizeDelta = new Vector2(600, 460);
 		pp.paragraphPrefab = paragraph;
 		// The window of shown paragraphs starts as the four that ParseData leaves active.
 		pp.currentMax = 3;

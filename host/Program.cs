@@ -5,10 +5,12 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 public static class Program
 {
-	const string Help = "commands: look, tap NAME, drag NAME X, back, wait N, online, offline, load LEVEL, quit";
+	const string Help = "commands: look, tap NAME, drag NAME X, scroll NAME DY, back, wait N, online, offline, load LEVEL, quit";
 
 	/// <summary>Options --tilt, --offline, --data DIR; then commands one a line until quit or end of input.</summary>
 	public static void Main(string[] args)
@@ -84,6 +86,25 @@ public static class Program
 				Engine.Touch(TouchPhase.Ended, b);
 				Engine.Frame();
 				break;
+			case "scroll 2":
+				ScrollRect view = Engine.Objects.FirstOrDefault(o => o.name == w[1] && o.activeInHierarchy)?.GetComponent<ScrollRect>();
+				if (view == null || !float.TryParse(w[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float dy))
+				{
+					return view == null ? "no active scroll view named " + w[1] : "not a number: " + w[2];
+				}
+				// As Unity's event system: begin, five drag steps with a frame after each while dragging lasts, end.
+				PointerEventData e = new PointerEventData { dragging = true, delta = new Vector2(0, dy / 5) };
+				view.OnBeginDrag(e);
+				for (int i = 0; i < 5 && e.dragging; i++)
+				{
+					view.OnDrag(e);
+					Engine.Frame();
+				}
+				if (e.dragging)
+				{
+					view.OnEndDrag(e);
+				}
+				break;
 			case "back 0":
 				Engine.Key(KeyCode.Escape);
 				break;
@@ -120,8 +141,8 @@ public static class Program
 	}
 
 	/// <summary>
-	/// Active objects with a collider ([tap]) or a text, under their ancestors, indented by depth;
-	/// sliders and the steering underlay show their x.
+	/// Active objects with a collider ([tap]) or a text, under their ancestors in tree order, indented
+	/// by depth; sliders and the steering underlay show their x.
 	/// </summary>
 	static string Look()
 	{
@@ -136,7 +157,7 @@ public static class Program
 			}
 		}
 		StringBuilder s = new StringBuilder("level " + Application.loadedLevelName);
-		foreach (GameObject g in Engine.Objects.Where(o => shown.Contains(o.transform)))
+		foreach (GameObject g in Engine.Objects.Where(o => o.transform.parent == null).SelectMany(o => Tree(o.transform)).Where(t => shown.Contains(t)).Select(t => t.gameObject))
 		{
 			s.Append('\n');
 			for (Transform t = g.transform.parent; t != null; t = t.parent)
@@ -161,5 +182,18 @@ public static class Program
 			}
 		}
 		return s.ToString();
+	}
+
+	/// <summary>t, then each child's tree in order.</summary>
+	static System.Collections.Generic.IEnumerable<Transform> Tree(Transform t)
+	{
+		yield return t;
+		for (int i = 0; i < t.childCount; i++)
+		{
+			foreach (Transform k in Tree(t.GetChild(i)))
+			{
+				yield return k;
+			}
+		}
 	}
 }

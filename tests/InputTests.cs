@@ -194,7 +194,7 @@ public class InputTests
 		}
 		// Parked at frame 14, sweeping again 90 frames (3 s) on, not once stopped.
 		Assert.Equal(new[] { 0, 5, 10, 0, 10 }, Array.ConvertAll(new[] { 0, 7, 15, 30, 45 }, i => (int)Math.Round(alpha[i] * 10)));
-		Assert.Equal(new[] { 6, -4, -4, 13, -4 }, Array.ConvertAll(new[] { 8, 14, 103, 104, 215 }, i => (int)Math.Round(shone[i] * 10)));
+		Assert.Equal(new[] { 6, -4, -4, 14, -4 }, Array.ConvertAll(new[] { 8, 14, 103, 104, 215 }, i => (int)Math.Round(shone[i] * 10)));
 
 		GameObject bar = new GameObject("Bar");
 		bar.AddComponent<MeshFilter>().mesh = new Mesh { vertices = new[] { new Vector3(0, 0), new Vector3(0, 1), new Vector3(1, 0), new Vector3(1, 1) } };

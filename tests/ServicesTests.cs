@@ -94,7 +94,7 @@ public class ServicesTests
 	}
 
 	/// <summary>
-	/// A proxy on 127.0.0.1 answering every GET; the notice's text has six paragraphs.
+	/// A proxy on 127.0.0.1 answering every GET; the notice's text has seven paragraphs.
 	/// </summary>
 	static TcpListener Proxy()
 	{
@@ -111,7 +111,7 @@ public class ServicesTests
 				while (r.ReadLine() is string h && h.Length > 0)
 				{
 				}
-				string body = request.Contains("privacy_policy") ? "P1\r\n\r\nP2\r\n\r\nP3\r\n\r\nP4\r\n\r\nP5\r\n\r\nP6" : "ok";
+				string body = request.Contains("privacy_policy") ? string.Join("\r\n\r\n", Enumerable.Range(1, 7).Select(i => "P" + i)) : "ok";
 				s.Write(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n" + body));
 			}
 		});
@@ -144,10 +144,18 @@ public class ServicesTests
 		ShowPrivacy(Port(server));
 		server.Stop();
 		Transform content = Fresh.Find("PrivacyContent").transform;
-		Assert.Equal(6, content.childCount);
-		Assert.Equal("P5", content.GetChild(4).GetComponent<UnityEngine.UI.Text>().text);
-		Assert.Equal(new[] { true, true, true, true, false, false }, Enumerable.Range(0, 6).Select(i => content.GetChild(i).gameObject.activeSelf));
+		string Shown() => string.Concat(Enumerable.Range(0, content.childCount).Select(i => content.GetChild(i)).Where(p => p.gameObject.activeSelf).Select(p => p.GetComponent<UnityEngine.UI.Text>().text));
+		Assert.Equal("P1P2P3P4", Shown());
 		Assert.True(Cmd.On("PrivacyScrollbar") && !Cmd.On("PrivacyText") && !Cmd.On("PrivacyStart"));
+		// Each swap stops the drag; the window slides on while the content is past the edge.
+		Cmd.Run("scroll PrivacyScroll 1000");
+		Assert.Equal("P3P4P5P6", Shown());
+		Cmd.Run("scroll PrivacyScroll 1000");
+		Assert.Equal("P4P5P6P7", Shown());
+		Cmd.Run("scroll PrivacyScroll -1000");
+		Assert.Equal("P2P3P4P5", Shown());
+		Cmd.Run("scroll PrivacyScroll -1000");
+		Assert.Equal("P1P2P3P4", Shown());
 	}
 
 	[Fact]

@@ -415,10 +415,10 @@ namespace UnityEngine
 		public void CancelInvoke() => calls.RemoveAll(c => ReferenceEquals(c.b, this));
 		public void CancelInvoke(string methodName) => calls.RemoveAll(c => ReferenceEquals(c.b, this) && c.m == methodName);
 
-		/// <summary>Runs the routine to its first yield now, then one step a frame (a yielded WWW is waited for).</summary>
+		/// <summary>Runs the routine to its first yield now, then one step a frame from the next (a yielded WWW is waited for).</summary>
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			var c = new Coroutine { b = this, e = routine };
+			var c = new Coroutine { b = this, e = routine, t = Time.now };
 			routines.Add(c);
 			if (!c.Step())
 			{
@@ -438,7 +438,7 @@ namespace UnityEngine
 			routines.RemoveAll(c => c.dead);
 		}
 
-		/// <summary>The frame's due Invokes, then one step of each coroutine.</summary>
+		/// <summary>The frame's due Invokes, then one step of each coroutine started before this frame.</summary>
 		internal static void Tick()
 		{
 			foreach (var c in calls.ToArray())
@@ -450,7 +450,7 @@ namespace UnityEngine
 			}
 			foreach (var c in routines.ToArray())
 			{
-				if (!c.dead && (c.b.destroyed || !c.Step()))
+				if (!c.dead && c.t < Time.now && (c.b.destroyed || !c.Step()))
 				{
 					c.dead = true;
 					routines.Remove(c);
@@ -464,6 +464,7 @@ namespace UnityEngine
 		internal MonoBehaviour b;
 		internal IEnumerator e;
 		internal bool dead;
+		internal double t;
 
 		internal bool Step()
 		{
