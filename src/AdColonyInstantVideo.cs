@@ -128,7 +128,7 @@ public class AdColonyInstantVideo : MonoBehaviour
 		isVisible = true;
 		iTween.Stop(this.gameObject);
 		// SetVisibleState(true) runs when the tween ends; shown stays false during the slide-in.
-		iTween.MoveTo(this.gameObject, iTween.Hash("position", targetAnchor.transform.localPosition, "time", 1f, "easetype", iTween.EaseType.easeOutBack, "oncompletetarget", this.gameObject, "oncomplete", "SetVisibleState", "oncompleteparams", true));
+		iTween.MoveTo(this.gameObject, iTween.Hash("position", targetAnchor.transform.localPosition, "islocal", true, "time", 1f, "easetype", iTween.EaseType.easeOutBack, "oncompletetarget", this.gameObject, "oncomplete", "SetVisibleState", "oncompleteparams", true));
 		isMoving = true;
 	}
 	
@@ -151,7 +151,7 @@ public class AdColonyInstantVideo : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// An instant hide snaps back without calling SetVisibleState, so shown keeps its last value.
+	/// An instant hide snaps back and runs SetVisibleState(false) at once.
 	/// </summary>
 	public void Hide(bool instant)
 	{
@@ -160,12 +160,13 @@ public class AdColonyInstantVideo : MonoBehaviour
 		if (!instant)
 		{
 			iTween.Stop(this.gameObject);
-			iTween.MoveTo(this.gameObject, iTween.Hash("position", initPos, "time", 1f, "easetype", iTween.EaseType.easeInBack, "oncompletetarget", this.gameObject, "oncomplete", "SetVisibleState", "oncompleteparams", false));
+			iTween.MoveTo(this.gameObject, iTween.Hash("position", initPos, "islocal", true, "time", 1f, "easetype", iTween.EaseType.easeInBack, "oncompletetarget", this.gameObject, "oncomplete", "SetVisibleState", "oncompleteparams", false));
 			isMoving = true;
 		}
 		else
 		{
 			gameObject.transform.localPosition = initPos;
+			SetVisibleState(false);
 		}
 	}
 

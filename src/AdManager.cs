@@ -300,7 +300,7 @@ public class AdManager : MonoBehaviour
     {
         if (MoPubUniversal.IsInterstitialReady(gameInterstitial) && PlayerData.premiumVersion == false)
         {
-            MoPubUniversal.ShowInterstitial(interstitialID);
+            MoPubUniversal.ShowInterstitial(gameInterstitial);
             instance.onAdClose = onClose;
         }
         else

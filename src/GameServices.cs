@@ -49,7 +49,9 @@ public static class GameServices
 		{AchievID.Track1Lap, "ACHIEVEMENT_ID_TRACK_1_LAP"},
 		{AchievID.Track2Lap, "ACHIEVEMENT_ID_TRACK_2_LAP"},
 		{AchievID.Track3Lap, "ACHIEVEMENT_ID_TRACK_3_LAP"},
-		{AchievID.Track4Lap, "ACHIEVEMENT_ID_TRACK_4_LAP"}
+		{AchievID.Track4Lap, "ACHIEVEMENT_ID_TRACK_4_LAP"},
+		{AchievID.Track5Lap, "ACHIEVEMENT_ID_TRACK_5_LAP"},
+		{AchievID.Track6Lap, "ACHIEVEMENT_ID_TRACK_6_LAP"}
 	};
 
 	static System.Collections.Generic.Dictionary<string, int> bj;

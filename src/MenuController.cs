@@ -174,7 +174,7 @@ public class MenuController : MonoBehaviour, IEscapeBackable
 	public void BackFromTrackSelect()
 	{
 		SwitchToPane(carSelectPane);
-		Analytics.gua.sendEventHit("Main", "Main", null, -1);
+		Analytics.gua.sendEventHit("Car Select", "Car Select", null, -1);
 	}
 
 	public void ContinueFromTrackSelect()

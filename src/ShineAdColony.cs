@@ -22,6 +22,7 @@ public class ShineAdColony : MonoBehaviour
 	public void StopShining()
 	{
 		CancelInvoke("StartShining");
+		StopAllCoroutines();
 	}
 	
 	IEnumerator StartShiningCoroutine()

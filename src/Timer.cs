@@ -43,6 +43,7 @@ public class Timer : MonoBehaviour
 	{
 		enabled = false;
 		time = 0f;
+		UpdateDisplay();
 	}
 
 	void Update()

@@ -5,7 +5,8 @@ using UnityEngine;
 
 /// <summary>
 /// One tween: a component on its target that runs over its time, sends "oncomplete" and goes.
-/// MoveTo moves the world position to "position"; FadeTo the renderer material's alpha to "alpha".
+/// MoveTo moves the world position to "position" (the local one with "islocal"); FadeTo the
+/// renderer material's alpha to "alpha".
 /// </summary>
 public class iTween : MonoBehaviour
 {
@@ -17,7 +18,7 @@ public class iTween : MonoBehaviour
 	}
 
 	Hashtable args;
-	bool fade;
+	bool fade, local;
 	float time, elapsed, fromAlpha, toAlpha;
 	Vector3 from, to;
 	EaseType ease;
@@ -62,7 +63,8 @@ public class iTween : MonoBehaviour
 		}
 		else
 		{
-			from = transform.position;
+			local = args["islocal"] is true;
+			from = local ? transform.localPosition : transform.position;
 			to = (Vector3)args["position"];
 		}
 	}
@@ -80,7 +82,11 @@ public class iTween : MonoBehaviour
 		}
 		else
 		{
-			transform.position = from + (to - from) * k;
+			Vector3 p = from + (to - from) * k;
+			if (local)
+				transform.localPosition = p;
+			else
+				transform.position = p;
 		}
 		if (t < 1f)
 			return;

@@ -65,6 +65,8 @@ public class ServicesTests
 		Assert.Contains("ACHIEVEMENT_ID_TRACK_3_LAP", PlayGameServices.achievements);
 		Assert.Equal(126900, PlayGameServices.scores["LEADERBOARD_ID_BESTLAP_AZNOM"]);
 		Assert.False(PlayGameServices.scores.ContainsKey("LEADERBOARD_ID_TOTALTIME_AZNOM"));
+		GameServices.ReportTimes(new TrackInfo(TrackInfo.Track.Country, true, true), 75f, 300f);
+		Assert.Contains("ACHIEVEMENT_ID_TRACK_6_LAP", PlayGameServices.achievements);
 	}
 
 	[Fact]

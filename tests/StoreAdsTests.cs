@@ -62,6 +62,8 @@ public class StoreAdsTests
 	static void VideoBadge()
 	{
 		Fresh.Start();
+		// The badge slides within its parent, wherever the parent stands.
+		Fresh.Find("VideoAnchor").transform.position = new Vector3(-0.2f, 0.1f, 0);
 		Cmd.Run("tap SignInCancel", "wait 60");
 		for (int i = 6; i <= 9; i++)
 		{
