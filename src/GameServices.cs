@@ -99,9 +99,7 @@ public static class GameServices
 
 	public static bool IsPlayerAuthenticated()
 	{
-		bool retVal = PlayGameServices.isSignedIn();
-		
-		return retVal;
+		return PlayGameServices.isSignedIn();
 	}	
 
 	public static void LogOut()

@@ -30,7 +30,7 @@ public class StoreUnlocker : Touchable
 	private void Update()
 	{
 		//Handle resetting touch and control sliding back
-		float ratio = ((float)tf.localPosition.x - startX)/length;
+		float ratio = (tf.localPosition.x - startX)/length;
 		
 		// Near the start it snaps home and stops updating.
 		if(ratio <= 0.01f)

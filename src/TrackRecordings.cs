@@ -77,12 +77,9 @@ public class TrackRecordings : MonoBehaviour
 
 		while (true)
 		{
-			var queue = lastUsedNames;
-			var nameInArray = carRecords.GetRandom();
+			returnedName = carRecords.GetRandom();
 
-			returnedName = nameInArray;
-
-			if (queue.Contains(nameInArray.name) && carRecords.Length > lastUsedNames.Count)
+			if (lastUsedNames.Contains(returnedName.name) && carRecords.Length > lastUsedNames.Count)
 			{
 				continue;
 			}
