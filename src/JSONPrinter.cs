@@ -10,7 +10,7 @@ public static class JSONPrinter {
 		return Print(dictionary, string.Empty);
 	}
 
-	public static string Print(Dictionary<string, object> dictionary, string startGizmo)
+	public static string Print(Dictionary<string, object> dictionary, string indent)
 	{
 		string output = string.Empty;
 		foreach(var keyValuePair in dictionary)
@@ -18,12 +18,12 @@ public static class JSONPrinter {
 			if (keyValuePair.Value is Dictionary<string, object>)
 			{
 				
-				output += startGizmo + " " + keyValuePair.Key + " => dict(\n" + Print(keyValuePair.Value as Dictionary<string, object>, "\t" + startGizmo)  + startGizmo + ")\n";
+				output += indent + " " + keyValuePair.Key + " => dict(\n" + Print(keyValuePair.Value as Dictionary<string, object>, "\t" + indent)  + indent + ")\n";
 				
 			}
 			else if(keyValuePair.Value is IList)
 			{
-				output += startGizmo + " " + keyValuePair.Key + " => array(";
+				output += indent + " " + keyValuePair.Key + " => array(";
 				
 				IList list = keyValuePair.Value as IList;
 				
@@ -40,7 +40,7 @@ public static class JSONPrinter {
 			}
 			else
 			{
-				output += startGizmo + " " + keyValuePair.Key + " => " + keyValuePair.Value + "\n";
+				output += indent + " " + keyValuePair.Key + " => " + keyValuePair.Value + "\n";
 			}
 		}
 		return output;
