@@ -194,7 +194,7 @@ namespace MIVEFEN.Other.Info
 
 		/// <summary>
 		/// Splits on blank lines (CRLF CRLF), so a file with LF-only endings becomes a single
-		/// paragraph. Only paragraphs 0 to 4 stay active; the rest are shown on demand by Update.
+		/// paragraph. Only paragraphs 0 to 3 stay active; the rest are shown on demand by Update.
 		/// </summary>
 		void ParseData(string dataToParse)
 		{
